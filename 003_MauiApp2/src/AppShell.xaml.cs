@@ -1,0 +1,9 @@
+namespace MauiApp2;
+
+public partial class AppShell : Shell
+{
+	public AppShell()
+	{
+		InitializeComponent();
+	}
+}
