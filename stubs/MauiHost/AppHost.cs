@@ -13,6 +13,8 @@ public sealed record DialogRequest(string Kind, string Title, string? Message, I
 public sealed partial class AppHost : IDisposable
 {
 	static readonly MethodInfo SendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)!;
+	static readonly MethodInfo SendLoaded = typeof(VisualElement).GetMethod("SendLoaded", BindingFlags.Instance | BindingFlags.NonPublic, System.Type.EmptyTypes)!;
+	static readonly PropertyInfo IsLoadedFired = typeof(VisualElement).GetProperty("IsLoadedFired", BindingFlags.Instance | BindingFlags.NonPublic)!;
 	static readonly Lazy<UiThread> SharedUi = new(() => new UiThread());
 
 	readonly List<string> _events = new();
@@ -86,7 +88,26 @@ public sealed partial class AppHost : IDisposable
 	{
 		do
 			Ui.WaitIdle(TimeSpan.FromMilliseconds(60), TimeSpan.FromSeconds(30));
-		while (Ui.Invoke(AttachAll));
+		while (Ui.Invoke(() => AttachAll() | LoadAll()));
+	}
+
+	/// <summary>Raises Loaded on the shown page's elements that have not had it, as a platform does once it has built them.</summary>
+	bool LoadAll()
+	{
+		var any = false;
+		void Load(Element element)
+		{
+			if (element is VisualElement visual && !(bool)IsLoadedFired.GetValue(visual)!)
+			{
+				SendLoaded.Invoke(visual, null);
+				any = true;
+			}
+			foreach (var child in ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>().ToList())
+				Load(child);
+		}
+		if ((Window.Navigation.ModalStack.LastOrDefault() ?? Window.Page) is { } page)
+			Load(page);
+		return any;
 	}
 
 	/// <summary>Gives a page its handler; true if it had none.</summary>
