@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
+using Button = Android.Widget.Button;
 
 namespace PrayerJourney;
 

@@ -1,6 +1,5 @@
 using Microsoft.Maui.Controls;
 using PrayerJourney.Interfaces;
-using PrayerJourney.Pages;
 
 namespace PrayerJourney.Services;
 

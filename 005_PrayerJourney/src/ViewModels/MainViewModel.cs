@@ -93,7 +93,7 @@ namespace PrayerJourney.ViewModels
 
                 // Only active prayers are listed, oldest StartDate first. The LINQ chain is
                 // deferred, so each enumeration builds new PrayerViewModel instances.
-                CompletePrayerList = _prayerService.FindAll().Where(prayer => prayer.Status == (int)PrayerStatus.ACTIVE)
+                CompletePrayerList = _prayerService.FindAll().Where(prayer => prayer.Status == (int)PrayerStatus.NotAnswered)
                     .Select(prayer => new PrayerViewModel(prayer, _tagService)).OrderBy(p => p.StartDate);
                 FilterPrayerList();
             }

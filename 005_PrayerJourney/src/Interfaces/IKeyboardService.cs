@@ -1,0 +1,8 @@
+namespace PrayerJourney.Interfaces
+{
+    public interface IKeyboardService
+    {
+        void HideKeyboard();
+        void ShowKeyboardWithDismissButton();
+    }
+}
