@@ -8,7 +8,7 @@ public sealed partial class AppHost
 {
 	public const string Help = """
 		commands: show | tap <text|name>[#n] | doubletap <text|name> | type <name|placeholder> <text> | select <name> <index|text>
-		          tab <title> | back | answer <button|text> | wait <seconds> | notify | notify tap <id> | quit
+		          drag <text|name> <text|name> | tab <title> | back | answer <button|text> | wait <seconds> | notify | notify tap <id> | quit
 		""";
 
 	/// <summary>Runs one typed command and returns what the screen shows afterwards.</summary>
@@ -28,6 +28,7 @@ public sealed partial class AppHost
 				"doubletap" => Ui.Invoke(() => Tap(rest, 2)),
 				"type" => Ui.Invoke(() => Type(rest)),
 				"select" => Ui.Invoke(() => Select(rest)),
+				"drag" => Ui.Invoke(() => Drag(rest)),
 				"tab" => Ui.Invoke(() => Tab(rest)),
 				"back" => Ui.Invoke(Back),
 				"answer" => Answer(rest),
@@ -175,6 +176,48 @@ public sealed partial class AppHost
 			entry.SendCompleted();
 		else if (input is SearchBar search)
 			search.OnSearchButtonPressed();
+		return null;
+	}
+
+	static readonly System.Reflection.MethodInfo SendDragStarting = typeof(DragGestureRecognizer).GetMethod("SendDragStarting", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!;
+	static readonly System.Reflection.MethodInfo SendDrop = typeof(DropGestureRecognizer).GetMethod("SendDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!;
+	static readonly System.Reflection.MethodInfo SendDropCompleted = typeof(DragGestureRecognizer).GetMethod("SendDropCompleted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!;
+
+	/// <summary>Drags the first element onto the second: the drag gesture nearest above the one starts, the drop gesture nearest above the other takes it.</summary>
+	string? Drag(string rest)
+	{
+		if (Dialog is not null)
+			return "a dialog is open: answer it first";
+		var screen = ReadScreen();
+		var words = rest.Split(' ');
+		for (var i = 1; i < words.Length; i++)
+		{
+			if (Find(screen, string.Join(' ', words[..i])) is not { } from || Find(screen, string.Join(' ', words[i..])) is not { } to)
+				continue;
+			if (Gesture<DragGestureRecognizer>(from.Target!) is not { } source || !source.gesture.CanDrag)
+				return $"'{from.Text}' cannot be dragged";
+			if (Gesture<DropGestureRecognizer>(to.Target!) is not { } target)
+				return $"'{to.Text}' takes no drop";
+			var starting = (DragStartingEventArgs)SendDragStarting.Invoke(source.gesture, [source.view, null, null])!;
+			if (!starting.Cancel)
+				_ = DropOn(source.gesture, target.gesture, starting.Data);
+			return null;
+		}
+		return $"nothing to drag in '{rest}'";
+	}
+
+	static async Task DropOn(DragGestureRecognizer drag, DropGestureRecognizer drop, DataPackage data)
+	{
+		drop.SendDragOver(new DragEventArgs(data));
+		await (Task)SendDrop.Invoke(drop, [new DropEventArgs(data.View)])!;
+		SendDropCompleted.Invoke(drag, [new DropCompletedEventArgs()]);
+	}
+
+	static (View view, T gesture)? Gesture<T>(Element element) where T : GestureRecognizer
+	{
+		for (var e = element; e is not null and not Page; e = e.Parent)
+			if (e is View view && view.GestureRecognizers.OfType<T>().FirstOrDefault() is { } gesture)
+				return (view, gesture);
 		return null;
 	}
 

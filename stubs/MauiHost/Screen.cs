@@ -154,7 +154,9 @@ sealed class Screen
 			case Entry or Editor or SearchBar:
 				var input = (InputView)element;
 				var placeholder = string.IsNullOrEmpty(input.Placeholder) ? string.Empty : $" ({input.Placeholder})";
-				Add(indent, $"{Named(input, input.GetType().Name)}: \"{input.Text}\"{placeholder}" + (input.IsEnabled ? string.Empty : " (disabled)"), Name(input) is { Length: > 0 } k ? k : input.Placeholder, input);
+				// A text colour that the field's own style sets (e.g. a validation style) is shown.
+				var colour = input.Style?.Setters.Any(s => s.Property == InputView.TextColorProperty) == true && input.TextColor is { } c ? $" (text {c.ToHex()})" : string.Empty;
+				Add(indent, $"{Named(input, input.GetType().Name)}: \"{input.Text}\"{placeholder}{colour}" + (input.IsEnabled ? string.Empty : " (disabled)"), Name(input) is { Length: > 0 } k ? k : input.Placeholder, input);
 				return;
 			case Switch toggle:
 				Add(indent, $"{Named(toggle, "Switch")}: {(toggle.IsToggled ? "on" : "off")}", Name(toggle), toggle);
