@@ -46,13 +46,23 @@ public sealed class UiThread : IDisposable
 
 	public void Invoke(Action action) => Invoke(() => { action(); return 0; });
 
-	/// <summary>Waits until the queue has been idle, with no web request under way, for <paramref name="quiet"/>, at most <paramref name="max"/>.</summary>
+	/// <summary>Waits until the app has been idle for <paramref name="quiet"/> (no UI work, no web request, no
+	/// background work started or finished), at most <paramref name="max"/>.</summary>
 	public void WaitIdle(TimeSpan quiet, TimeSpan max)
 	{
 		var until = DateTime.UtcNow + max;
+		var background = ThreadPool.CompletedWorkItemCount;
+		var quietSince = DateTime.UtcNow;
 		while (DateTime.UtcNow < until)
 		{
-			if (_queue.Count == 0 && Volatile.Read(ref _busy) == 0 && WebRequests.InFlight == 0 && DateTime.UtcNow - LastActivity >= quiet)
+			var now = DateTime.UtcNow;
+			if (_queue.Count > 0 || Volatile.Read(ref _busy) != 0 || WebRequests.InFlight > 0
+				|| ThreadPool.PendingWorkItemCount > 0 || ThreadPool.CompletedWorkItemCount != background)
+			{
+				background = ThreadPool.CompletedWorkItemCount;
+				quietSince = now;
+			}
+			else if (now - quietSince >= quiet && now - LastActivity >= quiet)
 				return;
 			Thread.Sleep(10);
 		}
