@@ -54,6 +54,7 @@ public sealed partial class AppHost : IDisposable
 		Ui.UnhandledException = e => Report($"! unhandled {e.GetType().Name}: {e.Message}\n{e.StackTrace}");
 		DispatcherProvider.SetCurrent(new UiDispatcherProvider(Ui.Dispatcher));
 		HostEssentials.Install(Profile, DataDirectory, Ui, Report);
+		Profile.Prepare?.Invoke(DataDirectory);
 		Ui.Invoke(() =>
 		{
 			MauiApp = Profile.Create();

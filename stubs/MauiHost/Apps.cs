@@ -13,11 +13,12 @@ public sealed record AppProfile(
 	string PackageDirectory,
 	Func<MauiApp> Create,
 	Action<AppHost>? Launch = null,
-	Func<AppHost, string, string?>? Notifications = null);
+	Func<AppHost, string, string?>? Notifications = null,
+	Action<string>? Prepare = null);
 
 public static class Apps
 {
-	public static readonly string[] Names = ["calculator"];
+	public static readonly string[] Names = ["calculator", "prayer"];
 
 	/// <summary>The app's packaged files (Resources/Raw), copied beside the host by the app's project.</summary>
 	static string Package(string assembly) => Path.Combine(AppContext.BaseDirectory, assembly, "Raw");
@@ -26,6 +27,9 @@ public static class Apps
 	{
 		"calculator" => new("calculator", "Quick Fraction Calculator", "com.mauiapp2.quickfractioncalculator", new Version(1, 0),
 			DevicePlatform.WinUI, DeviceIdiom.Desktop, Package("MauiApp2"), MauiApp2.MauiProgram.CreateMauiApp),
+		"prayer" => new("prayer", "Prayer Journey", "com.example.prayerjourney", new Version(1, 3),
+			DevicePlatform.Android, DeviceIdiom.Phone, Package("PrayerJourney"), PrayerJourney.MauiProgram.CreateMauiApp,
+			Launch: AndroidPlatform.LaunchMainActivity, Notifications: AndroidPlatform.Notifications, Prepare: AndroidPlatform.Prepare),
 		_ => throw new ArgumentException($"unknown app '{name}': use one of {string.Join(", ", Names)}"),
 	};
 }

@@ -51,7 +51,7 @@ public sealed partial class AppHost
 		return null;
 	}
 
-	string? Notify(string rest) => Profile.Notifications?.Invoke(this, rest) ?? "this platform shows no notifications";
+	string? Notify(string rest) => Profile.Notifications is { } notifications ? notifications(this, rest) : "this platform shows no notifications";
 
 	/// <summary>Finds the visible line a user means: its text, its x:Name, or a unique part of its text.</summary>
 	ScreenLine? Find(Screen screen, string query, Func<ScreenLine, bool>? filter = null)

@@ -139,12 +139,12 @@ sealed class Screen
 		switch (element)
 		{
 			case Label label:
-				var text = label.FormattedText is { } formatted ? string.Concat(formatted.Spans.Select(s => s.Text)) : label.Text;
+				var text = Glyphs(label.FormattedText is { } formatted ? string.Concat(formatted.Spans.Select(s => s.Text)) : label.Text);
 				if (!string.IsNullOrEmpty(text))
 					Add(indent, text, text, label);
 				return;
 			case Button button:
-				var caption = !string.IsNullOrEmpty(button.Text) ? button.Text : Name(button) is { Length: > 0 } n ? n : Describe(button.ImageSource) ?? "button";
+				var caption = !string.IsNullOrEmpty(button.Text) ? Glyphs(button.Text) : Name(button) is { Length: > 0 } n ? n : Describe(button.ImageSource) ?? "button";
 				Add(indent, $"[{caption}]" + (button.IsEnabled ? string.Empty : " (disabled)"), caption, button);
 				return;
 			case ImageButton imageButton:
@@ -224,6 +224,10 @@ sealed class Screen
 				return;
 		}
 	}
+
+	/// <summary>An icon font's glyphs (Unicode's private use area) have no shape here: they show as their code, e.g. U+F055.</summary>
+	static string Glyphs(string? text) =>
+		string.Concat((text ?? string.Empty).Select(c => c is >= '\uE000' and <= '\uF8FF' ? $"U+{(int)c:X4}" : c.ToString()));
 
 	static string? Describe(ImageSource? source) => source switch
 	{

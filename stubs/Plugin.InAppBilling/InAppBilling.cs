@@ -1,6 +1,7 @@
 // Stand-in for Plugin.InAppBilling: a store that answers unpaid. It offers the products configured
 // below, holds no purchases, and every purchase attempt fails, so no payment is ever taken. Only a
-// test's own call may add a purchase (Purchases). Only the members PrayerJourney calls.
+// test's own call may add a purchase (Purchases). What it answers goes to the platform's log (Log). Only
+// the members PrayerJourney calls.
 namespace Plugin.InAppBilling;
 
 public static class CrossInAppBilling
@@ -11,6 +12,9 @@ public static class CrossInAppBilling
 public class InAppBillingImplementation
 {
 	public bool InTestingMode { get; set; }
+
+	/// <summary>Where the store reports what it answered (the platform's log).</summary>
+	public Action<string>? Log { get; set; }
 
 	/// <summary>The store's catalogue.</summary>
 	public List<InAppBillingProduct> Products { get; } =
@@ -25,15 +29,25 @@ public class InAppBillingImplementation
 
 	public Task DisconnectAsync() => Task.CompletedTask;
 
-	public Task<IEnumerable<InAppBillingProduct>> GetProductInfoAsync(ItemType itemType, params string[] productIds) =>
-		Task.FromResult<IEnumerable<InAppBillingProduct>>(Products.Where(p => productIds.Contains(p.ProductId)).ToList());
+	public Task<IEnumerable<InAppBillingProduct>> GetProductInfoAsync(ItemType itemType, params string[] productIds)
+	{
+		var products = Products.Where(p => productIds.Contains(p.ProductId)).ToList();
+		Log?.Invoke($"store: {itemType} products offered: {string.Join(", ", products.Select(p => $"{p.ProductId} {p.LocalizedPrice}"))}");
+		return Task.FromResult<IEnumerable<InAppBillingProduct>>(products);
+	}
 
-	public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType) =>
-		Task.FromResult<IEnumerable<InAppBillingPurchase>>(Purchases.ToList());
+	public Task<IEnumerable<InAppBillingPurchase>> GetPurchasesAsync(ItemType itemType)
+	{
+		Log?.Invoke($"store: {itemType} purchases held: {(Purchases.Count == 0 ? "none" : string.Join(", ", Purchases.Select(p => p.ProductId)))}");
+		return Task.FromResult<IEnumerable<InAppBillingPurchase>>(Purchases.ToList());
+	}
 
 	/// <summary>Always fails: this store takes no payment.</summary>
-	public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType) =>
-		Task.FromException<InAppBillingPurchase>(new InAppBillingPurchaseException(PurchaseError.BillingUnavailable, "Billing is unavailable: this store takes no payment."));
+	public Task<InAppBillingPurchase> PurchaseAsync(string productId, ItemType itemType)
+	{
+		Log?.Invoke($"store: purchase of {productId} refused, billing unavailable");
+		return Task.FromException<InAppBillingPurchase>(new InAppBillingPurchaseException(PurchaseError.BillingUnavailable, "Billing is unavailable: this store takes no payment."));
+	}
 
 	/// <summary>Acknowledges the purchases with these transaction ids; one the store does not hold fails.</summary>
 	public Task<IEnumerable<(string Id, bool Success)>> FinalizePurchaseAsync(params string[] transactionIdentifiers) =>

@@ -56,13 +56,13 @@ namespace PrayerJourney.ViewModels
         string reminderTitle;
 
         //Who tag adaptor
-        TagChipAdaptor whoTagAdaptor;
+        protected TagChipAdaptor whoTagAdaptor;
 
         //What tag adaptor
-        TagChipAdaptor whatTagAdaptor;
+        protected TagChipAdaptor whatTagAdaptor;
 
         //Group tag adaptor
-        TagChipAdaptor groupTagAdaptor;
+        protected TagChipAdaptor groupTagAdaptor;
 
         public RelayCommand CreatePrayerCommand { get; }
 

@@ -147,6 +147,24 @@ namespace PrayerJourney.ViewModels
             stirringsTagAdaptor.UnsetChips();
         }
 
+        /// <summary>
+        /// Adds an entry with the given text and answered state; its stirrings are the selected
+        /// stirring chips.
+        /// </summary>
+        public void AddNewJournalItem(string text, bool isAnswered, ChipViewModel? stirring)
+        {
+            IsAnswered = isAnswered;
+            JournalEntryText = text;
+            AddJournalEntry();
+        }
+
+        /// <summary>
+        /// The stirring chips hold the selection that AddJournalEntry reads, so nothing more is kept.
+        /// </summary>
+        public void SetSelectedStirring(ChipViewModel? stirring)
+        {
+        }
+
         async Task DeleteJournalItem(JournalViewModel journalViewModel)
         {
             if (await _dialogService.ShowConfirmAsync("Delete?", "Are you sure you want to delete this journal entry?", "Yes", "No"))

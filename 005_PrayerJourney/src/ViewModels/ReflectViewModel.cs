@@ -193,6 +193,6 @@ public partial class ReflectViewModel : ObservableObject
         {
             { "FilterPageParameters", new FilterPageParameters(string.Empty, FilterType.Reflection, false)}
         };
-        await Shell.Current.GoToAsync(nameof(Pages.FilterPage), navParams);
+        await Shell.Current.GoToAsync(nameof(Views.FilterPage), navParams);
     }
 }

@@ -3,7 +3,6 @@ using PrayerJourney.ViewModels;
 
 namespace PrayerJourney.Views;
 
-[QueryProperty("PrayerId", "PrayerId")]
 public partial class EditPrayerPage : ContentPage
 {
 	private Editor PrayerTextEditor;
@@ -13,8 +12,8 @@ public partial class EditPrayerPage : ContentPage
 	private Syncfusion.Maui.Core.SfChipGroup GroupChipLayout;
 
 	public EditPrayerPage(EditPrayerViewModel viewModel)
+		: this(viewModel, null!)
 	{
-		InitializeComponent();
         BindingContext = viewModel;
 
 		WhoChipLayout.SelectedIndex = 0;

@@ -7,9 +7,22 @@ using static System.Formats.Asn1.AsnWriter;
 
 namespace PrayerJourney.Views;
 
-[QueryProperty(nameof(PrayerId), nameof(PrayerId))]
 public partial class EditPrayerPage : ContentPage
 {
+	// The controls this variant of the page reads; no piece builds them.
+	private CollectionView CategoryPicker;
+	private Entry LabelText;
+	private MinutesSlider MinimumMinutesSlider;
+	private Grid CategoryGrid;
+	private Picker PriorityPicker;
+
+	/// <summary>
+	/// A slider that can show its value beside it.
+	/// </summary>
+	private sealed class MinutesSlider : Slider
+	{
+		public bool ShowValueLabel { get; set; }
+	}
 
 #region Constructors and Destructor
 	public EditPrayerPage()

@@ -5,7 +5,7 @@ using PrayerJourney.Interfaces;
 using PrayerJourney.Messages;
 using PrayerJourney.Models;
 using PrayerJourney.ViewModels;
-using Syncfusion.Maui.Core.Chips;
+using SelectionChangedEventArgs = Syncfusion.Maui.Core.Chips.SelectionChangedEventArgs;
 
 namespace PrayerJourney.Views;
 

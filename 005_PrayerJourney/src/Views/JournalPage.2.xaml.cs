@@ -7,20 +7,16 @@ using PrayerJourney.ViewModels;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Core.Chips;
+using PrayerJourney.ViewModels.PrayerPage;
 
 namespace PrayerJourney.Views;
 
-[QueryProperty("PrayerId", "PrayerId")]
 public partial class JournalPage : ContentPage
 {
-    private JournalPage journalPage;
-    private SfSwitch isAnsweredSwitch;
-    private Editor JournalEditor;
-    private SfChipGroup NewJournalStirringsChipLayout;
-
     public JournalPage()
     {
         InitializeComponent();
+        StyleEntryBorders();
     }
 
     /// <summary>
@@ -297,7 +293,7 @@ public partial class JournalPage : ContentPage
     }
 
     // This method gets called when we go to 'Add Journal Entry' for a prayer
-    public void NewJournalButtonClicked(object sender, EventArgs e)
+    public void NewJournalItemButtonClicked(object sender, EventArgs e)
     {
         // Get the new journal entry from the editor and create a new journal object to store in Realm DB
         var newJournalText = JournalEditor.Text;
@@ -324,6 +320,8 @@ public partial class JournalPage : ContentPage
 
     public void ChipLayout_SelectionChanged(object sender, Syncfusion.Maui.Core.Chips.SelectionChangedEventArgs e)
     {
+        HideKeyboard();
+
         // Create an instance of the ChipViewModel
         ChipViewModel selectedChipViewModel;
 
@@ -363,14 +361,5 @@ public partial class JournalPage : ContentPage
     protected override void OnNavigatedFrom(NavigatedFromEventArgs args)
     {
         base.OnNavigatedFrom(args);
-    }
-
-    /// <summary>
-    /// The finalizer disposes the binding context only when it implements IDisposable, and it runs
-    /// on the finalizer thread at an unknown time.
-    /// </summary>
-    ~JournalPage()
-    {
-        (BindingContext as IDisposable)?.Dispose();
     }
 }

@@ -9,9 +9,10 @@ using global::Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Controls.Xaml;
 using PrayerJourney.Views;
 
-[global::Microsoft.Maui.Controls.QueryProperty("PrayerId", "PrayerId")]
 public partial class JournalPage : ContentPage
 {
+	private object CreateJournalItemView() => new JournalItemTemplate().LoadDataTemplate();
+
 	private sealed partial class JournalItemTemplate
 	{
 		/// <summary>
@@ -70,7 +71,7 @@ public partial class JournalPage : ContentPage
 			{
 				Text = "\uF014"
 			};
-			nameScope.RegisterName("DeleteJournalItemButton", deleteButton);
+			((INameScope)nameScope).RegisterName("DeleteJournalItemButton", deleteButton);
 			// StyleId defaults to the registered name only when nothing set it first.
 			if (deleteButton.StyleId == null)
 			{

@@ -3,13 +3,19 @@ using PrayerJourney.ViewModels;
 
 namespace PrayerJourney.Views;
 
-[QueryProperty(nameof(PrayerId), nameof(PrayerId))]
 public partial class JournalPage : ContentPage
 {
-  public JournalPage()
-	{
-		InitializeComponent();
+  // The journal's text and stirrings fields, each drawn in a border; no piece builds them.
+  private BorderedEntry DataEntry;
+  private BorderedEntry StirringsEntry;
 
+  private sealed class BorderedEntry : ContentView
+  {
+    public Border Border { get; } = new();
+  }
+
+  private void StyleEntryBorders()
+	{
     // Runs after InitializeComponent because DataEntry and StirringsEntry exist only once the XAML
     // has loaded.
     var teJournalEntryBG = DataEntry.Border;

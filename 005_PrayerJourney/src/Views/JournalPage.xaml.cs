@@ -55,6 +55,7 @@ public partial class JournalPage : ContentPage
     ~JournalPage()
     {
         WeakReferenceMessenger.Default.Unregister<HideKeyboardMessage>(this);
+        (BindingContext as IDisposable)?.Dispose();
     }
 
     private void NewJournalButtonClicked(object sender, EventArgs e)
@@ -65,11 +66,6 @@ public partial class JournalPage : ContentPage
     protected override void OnDisappearing()
     {
         base.OnDisappearing();
-        HideKeyboard();
-    }
-
-    private void ChipLayout_SelectionChanged(object sender, Syncfusion.Maui.Core.Chips.SelectionChangedEventArgs e)
-    {
         HideKeyboard();
     }
 

@@ -1,8 +1,6 @@
 using PrayerJourney.ViewModels;
 using Plugin.LocalNotification;
 using PrayerJourney.ViewModels.Models;
-using PrayerJourney.ViewModels.Services;
-using PrayerJourney.ViewModels.Interface;
 using Microsoft.Maui.Controls.Internals;
 using Syncfusion.Maui.Buttons;
 
@@ -11,14 +9,6 @@ namespace PrayerJourney.Views
 {
     public partial class PrefPage : ContentPage
 	{
-		#region constructor
-#pragma warning disable IDE0060 // Remove unused parameter
-		public PrefPage(PrefViewModel prefViewModel) 
-		{
-			InitializeComponent();
-		}
-		#endregion
-
 		#region layout
 		private void InitializeComponent()
 		{

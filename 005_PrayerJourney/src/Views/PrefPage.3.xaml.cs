@@ -8,6 +8,16 @@ namespace PrayerJourney.Views;
 public partial class PrefPage
 {
     /// <summary>
+    /// Builds one preference row for the list's item template.
+    /// </summary>
+    private sealed class PreferenceItemTemplate
+    {
+        public PrefPage root;
+
+        public object LoadDataTemplate() => root.CreatePreferenceItemTemplate().CreateContent();
+    }
+
+    /// <summary>
     /// Builds the row for each preference entry. Each row binds to a PreferenceItem, so tapping it
     /// runs that item's Command with its CommandParameter.
     /// </summary>

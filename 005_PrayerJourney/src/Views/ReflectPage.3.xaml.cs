@@ -12,6 +12,8 @@ public partial class ReflectPage : ContentPage
 	/// All bindings, including TapCommand, resolve against the prayer item used as the card's
 	/// binding context.
 	/// </summary>
+	private object CreatePrayerItemTemplate() => CreatePrayerItemView();
+
 	private object CreatePrayerItemView()
 	{
 		var card = new Border();

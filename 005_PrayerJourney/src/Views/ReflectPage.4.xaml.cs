@@ -38,6 +38,8 @@ public partial class ReflectPage : ContentPage
         });
     }
 
+    private object CreateEmptyListPopupContent() => EmptyReflectionView().CreateContent();
+
     private static Label CreateReflectionMessage(string text)
     {
         var message = new Label

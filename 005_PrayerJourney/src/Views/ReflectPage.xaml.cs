@@ -12,8 +12,8 @@ public partial class ReflectPage : ContentPage
     private const string DoNotShowEmptyReflectListHelpAgain = nameof(DoNotShowEmptyReflectListHelpAgain);
 
     public ReflectPage(ReflectViewModel vm)
+        : this()
     {
-        InitializeComponent();
         BindingContext = vm;
         reflectViewModel = vm;
     }

@@ -1,0 +1,9 @@
+namespace PrayerJourney.Misc;
+
+/// <summary>
+/// The help sheets a page can show.
+/// </summary>
+public enum SheetType
+{
+    EditPrayerPage
+}

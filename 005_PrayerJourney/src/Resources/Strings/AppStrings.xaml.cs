@@ -1,0 +1,12 @@
+namespace PrayerJourney.Resources.Strings;
+
+/// <summary>
+/// The texts the views read from the app's resources.
+/// </summary>
+public partial class AppStrings : ResourceDictionary
+{
+    public AppStrings()
+    {
+        InitializeComponent();
+    }
+}
