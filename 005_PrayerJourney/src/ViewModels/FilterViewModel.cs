@@ -28,7 +28,7 @@ public partial class FilterViewModel : ObservableObject
         this.filter = filter;
         FilterType = filterType;
         _dialogService = dialogService;
-        FilterFrameStyle = FindStyle("BorderItem");
+        FilterFrameStyle = FindStyle("FilterItem");
     }
 
     public FilterType FilterType { get; }
@@ -43,7 +43,7 @@ public partial class FilterViewModel : ObservableObject
 
     partial void OnIsSelectedChanged(bool value)
     {
-        FilterFrameStyle = FindStyle(value ? "BorderItemSelected" : "BorderItem");
+        FilterFrameStyle = FindStyle(value ? "FilterItemSelected" : "FilterItem");
     }
 
     private static Style? FindStyle(string key) =>
