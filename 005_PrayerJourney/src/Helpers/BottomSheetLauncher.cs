@@ -10,7 +10,6 @@ namespace PrayerJourney.Helpers;
 public static class BottomSheetLauncher
 {
     private static SfBottomSheet? _sheet;
-    private static ContentPage? _hostPage;
 
     public static async Task ShowAsync(View content, ContentPage hostPage, double heightRatio)
     {
@@ -28,7 +27,6 @@ public static class BottomSheetLauncher
         };
         hostPage.Content = sheet;
         _sheet = sheet;
-        _hostPage = hostPage;
         sheet.Show();
     }
 
@@ -47,7 +45,6 @@ public static class BottomSheetLauncher
         if (_sheet == sheet)
         {
             _sheet = null;
-            _hostPage = null;
         }
     }
 }
