@@ -6,7 +6,7 @@ namespace Dravitra.Cogito.Lab.Data;
 [Table("WorkSessions")]
 public partial class StoredWorkSession : ObservableObject
 {
-    [PrimaryKey]
+    [PrimaryKey, AutoIncrement]
     public int Id { get; set; }
 
     public string Session { get; set; }

@@ -1,0 +1,23 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+
+namespace Dravitra.Cogito.Lab.App.Core.Data;
+
+/// <summary>
+/// A model version the Cogito server trained from the sessions it holds.
+/// </summary>
+public partial class MLModel : ObservableObject
+{
+    public int Version { get; set; }
+
+    public DateTime Date { get; set; }
+
+    public int Sessions { get; set; }
+
+    public List<string> Sentiments { get; set; }
+
+    [ObservableProperty]
+    bool isSelected;
+
+    [ObservableProperty]
+    bool isExpanded;
+}

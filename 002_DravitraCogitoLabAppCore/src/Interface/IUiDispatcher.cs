@@ -1,0 +1,6 @@
+namespace Dravitra.Cogito.Lab.App.Core.Interface;
+
+public interface IUiDispatcher
+{
+    Task RunOnMainThreadAsync(Func<Task> action);
+}

@@ -1,0 +1,5 @@
+using Dravitra.Cogito.Lab.App.Core.Data;
+
+namespace Dravitra.Cogito.Lab.App.Core.Message;
+
+public record SettingsChangedMessage(CogitoSettings Settings);

@@ -1,0 +1,6 @@
+namespace Dravitra.Cogito.Lab.App.Core.Message;
+
+/// <summary>
+/// Shows or hides the busy overlay.
+/// </summary>
+public record ShowLoadingMessage(bool IsBusy);
