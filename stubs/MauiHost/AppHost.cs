@@ -15,6 +15,7 @@ public sealed partial class AppHost : IDisposable
 	static readonly MethodInfo SendTapped = typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)!;
 	static readonly MethodInfo SendLoaded = typeof(VisualElement).GetMethod("SendLoaded", BindingFlags.Instance | BindingFlags.NonPublic, System.Type.EmptyTypes)!;
 	static readonly PropertyInfo IsLoadedFired = typeof(VisualElement).GetProperty("IsLoadedFired", BindingFlags.Instance | BindingFlags.NonPublic)!;
+	static readonly MethodInfo FlushPendingActions = typeof(Page).GetMethod("FlushPendingActions", BindingFlags.Instance | BindingFlags.NonPublic)!;
 	static readonly Lazy<UiThread> SharedUi = new(() => new UiThread());
 
 	readonly List<string> _events = new();
@@ -118,6 +119,8 @@ public sealed partial class AppHost : IDisposable
 		var handler = new HostViewHandler(this);
 		handler.SetMauiContext(_context);
 		page.Handler = handler;
+		// What the app asked of the page before it was shown (an alert from an early Loaded) now reaches the screen.
+		Ui.Post(() => FlushPendingActions.Invoke(page, [page, EventArgs.Empty]));
 		return true;
 	}
 

@@ -17,7 +17,7 @@ public sealed record AppProfile(
 
 public static class Apps
 {
-	public static readonly string[] Names = ["calculator"];
+	public static readonly string[] Names = ["calculator", "cogito"];
 
 	/// <summary>The app's packaged files (Resources/Raw), copied beside the host by the app's project.</summary>
 	static string Package(string assembly) => Path.Combine(AppContext.BaseDirectory, assembly, "Raw");
@@ -26,6 +26,8 @@ public static class Apps
 	{
 		"calculator" => new("calculator", "Quick Fraction Calculator", "com.mauiapp2.quickfractioncalculator", new Version(1, 0),
 			DevicePlatform.WinUI, DeviceIdiom.Desktop, Package("MauiApp2"), MauiApp2.MauiProgram.CreateMauiApp),
+		"cogito" => new("cogito", "Cogito", "com.dravitra.cogito.lab.app", new Version(1, 0),
+			DevicePlatform.Android, DeviceIdiom.Phone, Package("Dravitra.Cogito.Lab.App"), Dravitra.Cogito.Lab.App.MauiProgram.CreateMauiApp),
 		_ => throw new ArgumentException($"unknown app '{name}': use one of {string.Join(", ", Names)}"),
 	};
 }

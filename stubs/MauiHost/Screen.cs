@@ -217,7 +217,11 @@ sealed class Screen
 				var actions = new[] { swipe.LeftItems, swipe.RightItems, swipe.TopItems, swipe.BottomItems }
 					.SelectMany(i => i.OfType<SwipeItem>()).Where(i => i.IsVisible).ToList();
 				foreach (var action in actions)
-					Add(indent + 1, $"<swipe [{action.Text}]>", action.Text, action);
+				{
+					// An item with no text shows its name, else its icon.
+					var label = !string.IsNullOrEmpty(action.Text) ? action.Text : Name(action) is { Length: > 0 } a ? a : Describe(action.IconImageSource) ?? "swipe";
+					Add(indent + 1, $"<swipe [{label}]>", label, action);
+				}
 				return;
 			default:
 				ReadChildren(element, indent);

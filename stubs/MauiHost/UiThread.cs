@@ -52,7 +52,7 @@ public sealed class UiThread : IDisposable
 		var until = DateTime.UtcNow + max;
 		while (DateTime.UtcNow < until)
 		{
-			if (_queue.Count == 0 && Volatile.Read(ref _busy) == 0 && WebRequests.InFlight == 0 && DateTime.UtcNow - LastActivity >= quiet)
+			if (_queue.Count == 0 && Volatile.Read(ref _busy) == 0 && WebRequests.InFlight == 0 && DateTime.UtcNow - LastActivity >= quiet && DateTime.UtcNow - WebRequests.LastAnswer >= quiet)
 				return;
 			Thread.Sleep(10);
 		}
@@ -149,6 +149,9 @@ static class WebRequests
 
 	public static int InFlight => Volatile.Read(ref _inFlight);
 
+	/// <summary>When the last answer arrived: its body is still being read for a moment after.</summary>
+	public static DateTime LastAnswer { get; private set; }
+
 	static WebRequests() => System.Diagnostics.DiagnosticListener.AllListeners.Subscribe(new Observer<System.Diagnostics.DiagnosticListener>(listener =>
 	{
 		if (listener.Name == "HttpHandlerDiagnosticListener")
@@ -157,7 +160,10 @@ static class WebRequests
 				if (e.Key.EndsWith(".Start", StringComparison.Ordinal))
 					Interlocked.Increment(ref _inFlight);
 				else if (e.Key.EndsWith(".Stop", StringComparison.Ordinal))
+				{
+					LastAnswer = DateTime.UtcNow;
 					Interlocked.Decrement(ref _inFlight);
+				}
 			}), (name, _, _) => name is "System.Net.Http.HttpRequestOut" or "System.Net.Http.HttpRequestOut.Start" or "System.Net.Http.HttpRequestOut.Stop");
 	}));
 

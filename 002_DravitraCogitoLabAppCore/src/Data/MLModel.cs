@@ -9,11 +9,10 @@ public partial class MLModel : ObservableObject
 {
     public int Version { get; set; }
 
-    public DateTime Date { get; set; }
-
+    /// <summary>
+    /// How many sessions it was trained from.
+    /// </summary>
     public int Sessions { get; set; }
-
-    public List<string> Sentiments { get; set; }
 
     [ObservableProperty]
     bool isSelected;

@@ -1,10 +1,14 @@
+using System.ComponentModel;
 using Dravitra.Cogito.Lab.App.Core.Data;
 using Dravitra.Cogito.Lab.App.Core.Event;
 using Plugin.BLE.Abstractions.Contracts;
 
 namespace Dravitra.Cogito.Lab.App.Core.Interface;
 
-public interface IBLEService
+/// <summary>
+/// The headset's Bluetooth LE link; IsStateOn and ConnectedDevice notify their changes.
+/// </summary>
+public interface IBLEService : INotifyPropertyChanged
 {
     /// <summary>
     /// Raw chunks of the headset's stream, as they arrive.

@@ -7,68 +7,64 @@ namespace Dravitra.Cogito.Lab.App.Core.Service;
 
 /// <summary>
 /// The app's SQLite database: recorded sessions, the settings and the last connected device.
+/// Each call runs on the caller's thread.
 /// </summary>
 public class DatabaseService : IDatabaseService
 {
-    readonly SQLiteAsyncConnection _connection;
-    readonly Task _tables;
+    readonly SQLiteConnection _connection;
 
     public DatabaseService(string path)
     {
-        _connection = new SQLiteAsyncConnection(path);
-        _tables = _connection.CreateTablesAsync<StoredWorkSession, CogitoSettings, BLEDevice>();
+        _connection = new SQLiteConnection(path, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex);
+        _connection.CreateTables<StoredWorkSession, CogitoSettings, BLEDevice>();
     }
 
-    async Task<SQLiteAsyncConnection> Database()
+    public Task<CogitoSettings> GetSettings()
     {
-        await _tables;
-        return _connection;
+        return Task.FromResult(_connection.Find<CogitoSettings>(1) ?? new CogitoSettings());
     }
 
-    public async Task<CogitoSettings> GetSettings()
+    public Task SaveSettings(CogitoSettings settings)
     {
-        return await (await Database()).FindAsync<CogitoSettings>(1) ?? new CogitoSettings();
+        _connection.InsertOrReplace(settings);
+        return Task.CompletedTask;
     }
 
-    public async Task SaveSettings(CogitoSettings settings)
+    public Task<BLEDevice> GetLastBLEDevice()
     {
-        await (await Database()).InsertOrReplaceAsync(settings);
+        return Task.FromResult(_connection.Table<BLEDevice>().FirstOrDefault());
     }
 
-    public async Task<BLEDevice> GetLastBLEDevice()
+    public Task SaveLastBLEDevice(BLEDevice device)
     {
-        return await (await Database()).Table<BLEDevice>().FirstOrDefaultAsync();
-    }
-
-    public async Task SaveLastBLEDevice(BLEDevice device)
-    {
-        await (await Database()).RunInTransactionAsync(db =>
+        _connection.RunInTransaction(() =>
         {
-            db.DeleteAll<BLEDevice>();
-            db.Insert(device);
+            _connection.DeleteAll<BLEDevice>();
+            _connection.Insert(device);
         });
+        return Task.CompletedTask;
     }
 
-    public async Task<IEnumerable<StoredWorkSession>> GetAllStoredWorkSessionsAsync()
+    public Task<IEnumerable<StoredWorkSession>> GetAllStoredWorkSessionsAsync()
     {
-        return await (await Database()).Table<StoredWorkSession>().ToListAsync();
+        return Task.FromResult<IEnumerable<StoredWorkSession>>(_connection.Table<StoredWorkSession>().ToList());
     }
 
-    public async Task SaveStoredWorkSessionAsync(StoredWorkSession session)
+    public Task SaveStoredWorkSessionAsync(StoredWorkSession session)
     {
-        var database = await Database();
         if (session.Id == 0)
         {
-            await database.InsertAsync(session);
+            _connection.Insert(session);
         }
         else
         {
-            await database.UpdateAsync(session);
+            _connection.Update(session);
         }
+        return Task.CompletedTask;
     }
 
-    public async Task<int> DeleteStoredWorkSession(int id)
+    public Task<int> DeleteStoredWorkSession(int id)
     {
-        return await (await Database()).DeleteAsync<StoredWorkSession>(id);
+        return Task.FromResult(_connection.Delete<StoredWorkSession>(id));
     }
 }
