@@ -18,7 +18,7 @@ public sealed record AppProfile(
 
 public static class Apps
 {
-	public static readonly string[] Names = ["calculator", "prayer"];
+	public static readonly string[] Names = ["calculator", "cogito", "prayer"];
 
 	/// <summary>The app's packaged files (Resources/Raw), copied beside the host by the app's project.</summary>
 	static string Package(string assembly) => Path.Combine(AppContext.BaseDirectory, assembly, "Raw");
@@ -27,6 +27,8 @@ public static class Apps
 	{
 		"calculator" => new("calculator", "Quick Fraction Calculator", "com.mauiapp2.quickfractioncalculator", new Version(1, 0),
 			DevicePlatform.WinUI, DeviceIdiom.Desktop, Package("MauiApp2"), MauiApp2.MauiProgram.CreateMauiApp),
+		"cogito" => new("cogito", "Cogito", "com.dravitra.cogito.lab.app", new Version(1, 0),
+			DevicePlatform.Android, DeviceIdiom.Phone, Package("Dravitra.Cogito.Lab.App"), Dravitra.Cogito.Lab.App.MauiProgram.CreateMauiApp),
 		"prayer" => new("prayer", "Prayer Journey", "com.example.prayerjourney", new Version(1, 3),
 			DevicePlatform.Android, DeviceIdiom.Phone, Package("PrayerJourney"), PrayerJourney.MauiProgram.CreateMauiApp,
 			Launch: AndroidPlatform.LaunchMainActivity, Notifications: AndroidPlatform.Notifications, Prepare: AndroidPlatform.Prepare),
