@@ -1,5 +1,6 @@
-// Stand-in for CommunityToolkit.Maui's popup service and the builder call that registers it. The apps
-// only store the service; nothing here shows popups.
+// Stand-in for CommunityToolkit.Maui's popup service and the builder call an app makes at start, which
+// registers it (and loads the toolkit's assembly, so XAML inflated at run time finds its namespace). The
+// apps only store the service; nothing here shows popups.
 using CommunityToolkit.Maui.Core;
 
 namespace CommunityToolkit.Maui;

@@ -238,7 +238,7 @@ sealed class Screen
 	static string? Describe(ImageSource? source) => source switch
 	{
 		FileImageSource file => file.File,
-		FontImageSource font => font.Glyph,
+		FontImageSource font => Glyphs(font.Glyph),
 		_ => null,
 	};
 

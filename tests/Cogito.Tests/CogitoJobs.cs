@@ -9,7 +9,7 @@ namespace Cogito.Tests;
 /// <summary>The Cogito app's jobs, run through the app as MauiProgram joins it, in the platform stand-in.</summary>
 public class CogitoJobs
 {
-	const string Send = "\uF552", Delete = "\uF1C0", Info = "\uF5D6";
+	const string Send = "U+F552", Delete = "U+F1C0", Info = "U+F5D6";
 
 	/// <summary>A data folder holding the app's database, with the settings (and the last device) already saved.</summary>
 	static async Task<string> Data(string? url, bool excludeGuid = false, BLEDevice? lastDevice = null, params StoredWorkSession[] sessions)
