@@ -1,4 +1,6 @@
+using PrayerJourney.Helpers;
 using PrayerJourney.Interfaces;
+using PrayerJourney.Onboarding;
 using PrayerJourney.ViewModels;
 
 namespace PrayerJourney;
@@ -25,6 +27,22 @@ public partial class MainPage : ContentPage, ISearchAnimator
     {
         base.OnAppearing();
         _mainViewModel.Refresh();
+        _ = ShowOnce<OnboardingContentView>(Version_1_3_Onboarding.PreferenceKey) || ShowOnce<Version_1_3_Onboarding>();
+    }
+
+    /// <summary>
+    /// An onboarding panel opens once, in a bottom sheet. A new user's welcome stands for the
+    /// panels of the versions before it.
+    /// </summary>
+    private bool ShowOnce<T>(params string[] alsoShown) where T : View, IOnboarding, new()
+    {
+        var preferences = App.ServiceProvider.GetRequiredService<IPreferenceService>();
+        if (preferences.GetBoolPreference(T.PreferenceKey, false))
+            return false;
+        foreach (var key in alsoShown.Append(T.PreferenceKey))
+            preferences.SetBoolPreference(key, true);
+        _ = BottomSheetLauncher.ShowAsync(new T(), this, 0.85);
+        return true;
     }
 
     /// <summary>

@@ -54,11 +54,11 @@ public sealed partial class AppHost
 
 	string? Notify(string rest) => Profile.Notifications is { } notifications ? notifications(this, rest) : "this platform shows no notifications";
 
-	/// <summary>Finds the visible line a user means: its text, its x:Name, or a unique part of its text.</summary>
+	/// <summary>Finds the visible line a user means: its text (a button before a label of the same text), its x:Name, or a unique part of its text.</summary>
 	ScreenLine? Find(Screen screen, string query, Func<ScreenLine, bool>? filter = null)
 	{
 		var lines = screen.Lines.Where(l => l.Target is not null && (filter is null || filter(l))).ToList();
-		return lines.FirstOrDefault(l => l.Key == query)
+		return lines.Where(l => l.Key == query).OrderBy(l => l.Target is Button or ImageButton ? 0 : 1).FirstOrDefault()
 			?? lines.FirstOrDefault(l => l.Target!.StyleId == query || l.Target.AutomationId == query)
 			?? (lines.Where(l => l.Text.Contains(query, StringComparison.Ordinal)).ToList() is { Count: 1 } one ? one[0] : null);
 	}
@@ -248,6 +248,12 @@ public sealed partial class AppHost
 				if (at < 0)
 					return $"no '{choice}' in {target.StyleId}";
 				picker.SelectedIndex = at;
+				return null;
+			case DatePicker date:
+				date.Date = DateTime.Parse(choice, CultureInfo.InvariantCulture);
+				return null;
+			case TimePicker time:
+				time.Time = TimeSpan.Parse(choice, CultureInfo.InvariantCulture);
 				return null;
 			case SelectableItemsView items:
 				var item = (items.ItemsSource?.Cast<object>() ?? []).Where((x, i) => Matches(x, i)).FirstOrDefault();

@@ -187,6 +187,9 @@ sealed class Screen
 			case ProgressBar progress:
 				Add(indent, $"{Named(progress, "Progress")}: {progress.Progress:P0}", Name(progress), progress);
 				return;
+			case WebView web:
+				Add(indent, $"(web page {(web.Source as UrlWebViewSource)?.Url})", null, web);
+				return;
 			case ActivityIndicator busy:
 				if (busy.IsRunning)
 					Add(indent, "(busy)", null, busy);

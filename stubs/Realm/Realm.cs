@@ -48,7 +48,7 @@ public class Realm
 		File.WriteAllText(_config.DatabasePath, new JsonObject { ["SchemaVersion"] = _config.SchemaVersion, ["Types"] = _stored.DeepClone() }.ToJsonString());
 	}
 
-	/// <summary>Makes the object managed; with update, it replaces the stored object of the same primary key.</summary>
+	/// <summary>Makes the object managed; with update, its values go into the stored object of the same primary key, which every holder sees.</summary>
 	public T Add<T>(T obj, bool update = false) where T : IRealmObject
 	{
 		var objects = Objects(obj.GetType());
@@ -56,10 +56,18 @@ public class Realm
 		var index = key is null ? -1 : objects.FindIndex(o => Equals(PrimaryKey(o), key));
 		if (index < 0)
 			objects.Add(obj);
-		else if (update)
-			objects[index] = obj;
-		else
+		else if (!update)
 			throw new InvalidOperationException($"A {obj.GetType().Name} with primary key '{key}' already exists.");
+		else if (objects[index] is var stored && !ReferenceEquals(stored, obj))
+			foreach (var property in obj.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0 && !p.IsDefined(typeof(JsonIgnoreAttribute))))
+				if (property.CanWrite)
+					property.SetValue(stored, property.GetValue(obj));
+				else if (property.GetValue(stored) is IList list)
+				{
+					list.Clear();
+					foreach (var item in (IList)property.GetValue(obj)!)
+						list.Add(item);
+				}
 		return obj;
 	}
 
@@ -67,7 +75,7 @@ public class Realm
 	public void Remove(IRealmObjectBase obj)
 	{
 		if (obj is IRealmObject)
-			Objects(obj.GetType()).Remove(obj);
+			Objects(obj.GetType()).RemoveAll(o => o == obj || PrimaryKey(obj) is { } key && Equals(PrimaryKey(o), key));
 		foreach (var holder in _objects.Values.SelectMany(o => o).ToList())
 			foreach (var property in holder.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0))
 				if (property.GetValue(holder) is IList list)

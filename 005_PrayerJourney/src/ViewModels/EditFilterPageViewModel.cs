@@ -49,6 +49,7 @@ namespace PrayerJourney.ViewModels
                 CategoryTag = CategoryTags.FirstOrDefault(x => x.Id == filter.CategoryTagId);
                 whoTagAdaptor.SetChips(filter.WhoTags);
                 whatTagAdaptor.SetChips(filter.WhatTags);
+                groupTagAdaptor.SetChips(filter.GroupTags);
             }
         }
 

@@ -77,10 +77,11 @@ namespace PrayerJourney.ViewModels
             _tagService = tagService;
             _dialogService = dialogService;
             _preferenceService = preferenceService;
-            // Registers for delete requests sent by JournalViewModel items. The dialog and the
+            // Registers for delete requests sent by its own JournalViewModel items. The dialog and the
             // collection change are bound to the UI, so they are dispatched to the main thread.
             WeakReferenceMessenger.Default.Register<JournalDeleteMessage>(this, async (recipient, message) =>
             {
+                if (JournalViewModels?.Contains(message.JournalViewModel) != true) return;
                 MainThread.BeginInvokeOnMainThread(() => 
                 {
                     DeleteJournalItem(message.JournalViewModel);

@@ -318,10 +318,8 @@ public partial class JournalPage : ContentPage
         }
     }
 
-    public void ChipLayout_SelectionChanged(object sender, Syncfusion.Maui.Core.Chips.SelectionChangedEventArgs e)
+    public void StirringChipLayout_SelectionChanged(object sender, Syncfusion.Maui.Core.Chips.SelectionChangedEventArgs e)
     {
-        HideKeyboard();
-
         // Create an instance of the ChipViewModel
         ChipViewModel selectedChipViewModel;
 

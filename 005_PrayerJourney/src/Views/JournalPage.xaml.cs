@@ -69,6 +69,11 @@ public partial class JournalPage : ContentPage
         HideKeyboard();
     }
 
+    private void ChipLayout_SelectionChanged(object sender, Syncfusion.Maui.Core.Chips.SelectionChangedEventArgs e)
+    {
+        HideKeyboard();
+    }
+
     private void HideKeyboard()
     {
         if (JournalEditor.IsFocused)

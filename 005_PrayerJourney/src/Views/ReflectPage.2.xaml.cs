@@ -93,7 +93,7 @@ public partial class ReflectPage : ContentPage {
 
         ReflectFilterSfListView = new SfListView {
             StyleId = "ReflectFilterSfListView",
-            SelectionMode = Syncfusion.Maui.ListView.SelectionMode.None,
+            SelectionMode = Syncfusion.Maui.ListView.SelectionMode.Single,
             ItemTemplate = resources["reflectFilterContentViewDataTemplateSelector"] as DataTemplate,
             Orientation = ItemsLayoutOrientation.Horizontal,
             HeightRequest = 90,

@@ -15,6 +15,7 @@ public class TagChipAdaptor
     public TagChipAdaptor(SfChipGroup chipGroup, List<Tag> tags)
     {
         this.chipGroup = chipGroup;
+        this.chipGroup.ChipType = SfChipsType.Filter;
         this.chipGroup.ItemsSource = tags
             .Where(tag => tag.Displayed)
             .ToList();
