@@ -87,15 +87,10 @@ public sealed partial class AppHost
 		Focus(target as VisualElement);
 		switch (target)
 		{
-			case Button button when taps == 1:
-				if (!button.IsEnabled)
+			case Button or ImageButton when taps == 1:
+				if (!((VisualElement)target).IsEnabled)
 					return $"'{query}' is disabled";
-				button.SendClicked();
-				return null;
-			case ImageButton imageButton when taps == 1:
-				if (!imageButton.IsEnabled)
-					return $"'{query}' is disabled";
-				imageButton.SendClicked();
+				((IButtonController)target).SendClicked();
 				return null;
 			case CheckBox check:
 				check.IsChecked = !check.IsChecked;
