@@ -37,7 +37,7 @@ static class AndroidPlatform
 		if (scheduled.Count == 0)
 			host.Report("no notifications scheduled");
 		foreach (var request in scheduled)
-			host.Report($"notification {request.NotificationId}: \"{request.Title}\" {request.Description} at {request.Schedule.NotifyTime:yyyy-MM-dd HH:mm}, repeat {request.Schedule.RepeatType}");
+			host.Report($"notification {request.NotificationId}: \"{request.Title}\" {request.Description} at {request.Schedule.NotifyTime:yyyy-MM-dd HH:mm}, repeat {request.Schedule.RepeatType}{(request.Schedule.NotifyRepeatInterval is { } every ? $" every {every.TotalDays:0} days" : "")}");
 		return null;
 	}
 }

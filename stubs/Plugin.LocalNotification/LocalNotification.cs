@@ -88,6 +88,8 @@ public class NotificationRequestSchedule
 {
 	public DateTime? NotifyTime { get; set; }
 	public NotificationRepeat RepeatType { get; set; }
+	/// <summary>How long after each notification a TimeInterval repeat comes.</summary>
+	public TimeSpan? NotifyRepeatInterval { get; set; }
 }
 
 public enum NotificationRepeat { No, Daily, Weekly, TimeInterval }

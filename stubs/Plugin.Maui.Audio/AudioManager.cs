@@ -1,5 +1,5 @@
-// Stand-in for Plugin.Maui.Audio: no speaker exists here, so a player reads the sound it is given and
-// writes what it would play to the console.
+// Stand-in for Plugin.Maui.Audio: no speaker exists here, so a player reads the sound it is given,
+// writes what it would play to the console and then reports the playback ended.
 namespace Plugin.Maui.Audio;
 
 public interface IAudioManager
@@ -7,8 +7,10 @@ public interface IAudioManager
 	IAudioPlayer CreatePlayer(Stream audioStream);
 }
 
-public interface IAudioPlayer
+public interface IAudioPlayer : IDisposable
 {
+	event EventHandler? PlaybackEnded;
+
 	void Play();
 }
 
@@ -21,7 +23,17 @@ public class AudioManager : IAudioManager
 
 class AudioPlayer(Stream stream) : IAudioPlayer
 {
+	public event EventHandler? PlaybackEnded;
+
+	public void Dispose() => stream.Dispose();
+
 	public void Play()
+	{
+		Speak();
+		PlaybackEnded?.Invoke(this, EventArgs.Empty);
+	}
+
+	void Speak()
 	{
 		using var memory = new MemoryStream();
 		stream.CopyTo(memory);

@@ -62,6 +62,8 @@ public class CalculatorJobs
 		foreach (var key in new[] { "2#1", "1#2", "4#3", "+", "1#1", "3/8" })
 			app.Run($"tap {key}");
 		Assert.Equal("2 1/4 + 1 3/8", Display(app.Screen()));
+		Assert.Equal("2 1/4 + 1 3", Display(app.Run("tap ⌫")));
+		app.Run("tap 3/8");
 		Assert.Equal("3 5/8", Display(app.Run("tap =#3")));
 		Assert.Equal("3.625", Display(app.Run("tap DEC")));
 		Assert.Equal("3 5", Display(app.Run("tap ⌫")));

@@ -98,6 +98,23 @@ public class ProjectJobs
 	}
 
 	[Fact]
+	public void ATagsNameAndColourAreSavedOnEnter()
+	{
+		using (var app = Open("Manage"))
+		{
+			app.Run("type \"Finishing\" Sanding");
+			app.Run("type \"Budget\" Costs");
+			app.Run("type ColorEntry#5 #E04A4A");
+		}
+		using (var app = Open("Manage"))
+		{
+			var manage = app.Screen();
+			foreach (var text in new[] { "Entry: \"Sanding\"", "Entry: \"Costs\"", "Entry ColorEntry: \"#E04A4A\" #5" })
+				Assert.Contains(text, manage);
+		}
+	}
+
+	[Fact]
 	public void AnInvalidColourShowsTheInvalidStyleOnLeavingTheField()
 	{
 		using var app = Open("Manage");

@@ -1,7 +1,10 @@
 using System.Text.RegularExpressions;
+using CommunityToolkit.Mvvm.Messaging;
 using Dravitra.Cogito.Lab.App.Core.Data;
+using Dravitra.Cogito.Lab.App.Core.Event;
 using Dravitra.Cogito.Lab.App.Core.Infrastructure;
 using Dravitra.Cogito.Lab.App.Core.Service;
+using Dravitra.Cogito.Lab.App.Core.ViewModel;
 using Dravitra.Cogito.Lab.Data;
 
 namespace Cogito.Tests;
@@ -210,5 +213,13 @@ public class CogitoJobs
 		Assert.DoesNotContain("Sky_1111", left);
 		app.Run("tab Training");
 		Assert.Contains("Sea_2222", app.Run("tab Database"));
+	}
+
+	[Fact]
+	public void ASessionStoredBeforeTheDatabaseListLoadsIsLeftToTheLoad()
+	{
+		var database = new DatabasePageViewModel(null);
+		WeakReferenceMessenger.Default.Send(new StoreWorkSessionEventArgs(new StoredWorkSession { Name = "Sun_3333", Tag = "Love" }));
+		Assert.Null(database.Sessions);
 	}
 }

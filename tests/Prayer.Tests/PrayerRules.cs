@@ -73,16 +73,23 @@ public class PrayerRules
 	public void ReminderRepeatsAsOftenAsItsFrequency()
 	{
 		var reminders = new ReminderService();
-		foreach (var (frequency, repeat) in new[] { (ReminderFrequency.Never, NotificationRepeat.No), (ReminderFrequency.Daily, NotificationRepeat.Daily), (ReminderFrequency.Weekly, NotificationRepeat.Weekly) })
+		foreach (var (frequency, repeat, days) in new[] { (ReminderFrequency.Never, NotificationRepeat.No, (int?)null), (ReminderFrequency.Daily, NotificationRepeat.Daily, null), (ReminderFrequency.Weekly, NotificationRepeat.Weekly, null), (ReminderFrequency.Monthly, NotificationRepeat.TimeInterval, 31), (ReminderFrequency.Yearly, NotificationRepeat.TimeInterval, 365) })
 		{
 			var start = new DateTimeOffset(2030, 1, 7, 8, 30, 0, TimeSpan.Zero);
 			var prayer = new Prayer($"{frequency}", "request") { Reminder = new Reminder { StartDate = start, Frequency = frequency } };
 			reminders.Update(prayer);
 			var request = Assert.Single(LocalNotificationCenter.Current.Scheduled, r => r.ReturningData == prayer.Id);
-			Assert.Equal((start.LocalDateTime, repeat, "prayerjourney_default"), (request.Schedule.NotifyTime, request.Schedule.RepeatType, request.Android.ChannelId));
+			Assert.Equal((start.LocalDateTime, repeat, days, "prayerjourney_default"), (request.Schedule.NotifyTime, request.Schedule.RepeatType, (int?)request.Schedule.NotifyRepeatInterval?.TotalDays, request.Android.ChannelId));
 			reminders.Cancel(prayer);
 			Assert.DoesNotContain(LocalNotificationCenter.Current.Scheduled, r => r.ReturningData == prayer.Id);
 		}
+
+		// Removing the reminder and updating the prayer cancels its notification.
+		var removed = new Prayer("Removed", "request") { Reminder = new Reminder { StartDate = DateTimeOffset.Now, Frequency = ReminderFrequency.Daily } };
+		reminders.Update(removed);
+		removed.Reminder = null;
+		reminders.Update(removed);
+		Assert.DoesNotContain(LocalNotificationCenter.Current.Scheduled, r => r.ReturningData == removed.Id);
 	}
 
 	[Fact]

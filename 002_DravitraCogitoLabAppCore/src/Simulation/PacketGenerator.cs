@@ -76,7 +76,8 @@ public class PacketGenerator
         if (_cts != null) return;
 
         _cts = new CancellationTokenSource();
-        _ = Task.Run(() => RunAsync(_cts.Token));
+        var token = _cts.Token;
+        _ = Task.Run(() => RunAsync(token));
     }
 
     public void Stop()

@@ -58,7 +58,9 @@ namespace Dravitra.Cogito.Lab.App.Core.ViewModel
 
                 _excludeGuid = settings.ExcludeGuid;
 
-                // BLE
+                // BLE: each load subscribes once, so handlers from an earlier load are removed first
+                AppService.BLE.MyDeviceDiscovered -= BLE_MyDeviceDiscovered;
+                AppService.BLE.MyDeviceConnectionLost -= BLE_MyDeviceConnectionLost;
                 AppService.BLE.MyDeviceDiscovered += BLE_MyDeviceDiscovered;
                 AppService.BLE.MyDeviceConnectionLost += BLE_MyDeviceConnectionLost;
 

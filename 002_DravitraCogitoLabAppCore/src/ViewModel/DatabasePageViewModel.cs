@@ -15,12 +15,13 @@ namespace Dravitra.Cogito.Lab.App.Core.ViewModel
             : base(appService)
         {
             // Sessions stored elsewhere are appended to the list as they arrive; a message without
-            // a session is ignored.
+            // a session, or one before the list is loaded (the load reads it from the store), is
+            // ignored.
             WeakReferenceMessenger.Default.Register<StoreWorkSessionEventArgs>(this, (r, m) =>
             {
                 if (m != null && m.WorkSession != null)
                 {
-                    Sessions.Add(m.WorkSession);
+                    Sessions?.Add(m.WorkSession);
                 }
             });
         }

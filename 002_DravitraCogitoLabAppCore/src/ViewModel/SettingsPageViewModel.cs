@@ -313,13 +313,12 @@ namespace Dravitra.Cogito.Lab.App.Core.ViewModel
 
                 if (this._settings == null)
                 {
-                    // A first save never sets Version, so the chosen model version is stored only
-                    // once settings already exist.
                     this._settings = new CogitoSettings()
                     {
                         Url = this.Url,
                         ApiKey = this.ApiKey,
                         ExcludeGuid = this.ExcludeGuid,
+                        Version = this.Version,
                     };
                 }
                 else

@@ -398,9 +398,10 @@ public partial class TrainingPageViewModel : ContentBaseViewModel, IAppareanceVi
     async Task Play()
     {
         // Plays the bundled end-of-session sound; the call returns without waiting for playback to
-        // finish.
+        // finish, and the player and its stream are released when playback ends.
         var stream = await FileSystem.OpenAppPackageFileAsync("train.wav");
         var player = AppService.Audio.CreatePlayer(stream);
+        player.PlaybackEnded += (s, e) => { player.Dispose(); stream.Dispose(); };
         player.Play();
     }
     #endregion

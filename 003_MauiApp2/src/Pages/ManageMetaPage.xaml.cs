@@ -418,12 +418,11 @@ public partial class ManageMetaPage : ContentPage
         // Find the tag by searching through all tags
         foreach (var tag in vm.Tags)
         {
-            // Check if this entry holds the tag's Color
-            if (sender is Entry entry && entry.Text == tag.Color)
+            // Check if this entry is bound to the tag
+            if (sender is Entry entry && entry.BindingContext == tag)
             {
-                // Reached only when the entry's text already equals the stored colour, so this
-                // assignment just trims that value. An empty Text gives an empty string, not the
-                // fallback; the fallback applies only when both are null.
+                // The tag takes the entry's trimmed text. An empty Text gives an empty string, not
+                // the fallback; the fallback applies only when Text is null.
                 tag.Color = entry.Text?.Trim() ?? "#000000";
                 // Fire-and-forget: the save is not awaited, so a failure does not surface in this
                 // handler.
@@ -438,19 +437,18 @@ public partial class ManageMetaPage : ContentPage
         if (BindingContext is not ManageMetaPageModel vm)
             return;
 
-        // Find the tag by iterating through AllowedChildren
+        // Find the tag the entry is bound to among the top-level tags and their AllowedChildren
         foreach (var tag in vm.Tags)
         {
-            // A null AllowedChildren is treated as empty so the loop skips that tag instead of
-            // throwing.
-            foreach (var child in tag.AllowedChildren ?? new List<Tag>())
+            // A null AllowedChildren is treated as empty so the loop checks only that tag instead
+            // of throwing.
+            foreach (var child in (tag.AllowedChildren ?? new List<Tag>()).Prepend(tag))
             {
-                if (sender is Entry entry && entry.Text == child.Title)
+                if (sender is Entry entry && entry.BindingContext == child)
                 {
                     child.Title = entry.Text?.Trim() ?? "Untitled";
                     _ = vm.SaveTagAsync(child);
-                    // This break leaves only the inner loop, so the search continues into the
-                    // other categories and a second child with the same title is also saved.
+                    // Only the entry's own tag matches, so leaving the inner loop is enough.
                     break;
                 }
             }
@@ -462,19 +460,19 @@ public partial class ManageMetaPage : ContentPage
         if (BindingContext is not ManageMetaPageModel vm)
             return;
 
-        // Find the sub-tag by iterating through top-level tags' AllowedChildren
+        // Find the sub-tag the entry is bound to among top-level tags' AllowedChildren and theirs
         foreach (var topTag in vm.Tags)
         {
             foreach (var topChild in topTag.AllowedChildren ?? new List<Tag>())
             {
-                foreach (var subChild in topChild.AllowedChildren ?? new List<Tag>())
+                foreach (var subChild in (topChild.AllowedChildren ?? new List<Tag>()).Prepend(topChild))
                 {
-                    if (sender is Entry entry && entry.Text == subChild.Title)
+                    if (sender is Entry entry && entry.BindingContext == subChild)
                     {
                         subChild.Title = entry.Text?.Trim() ?? "Untitled";
                         _ = vm.SaveTagAsync(subChild);
-                        // Exits only the innermost loop; same-titled sub-tags under other parents
-                        // are still matched and saved.
+                        // Only the entry's own sub-tag matches, so leaving the innermost loop is
+                        // enough.
                         break;
                     }
                 }

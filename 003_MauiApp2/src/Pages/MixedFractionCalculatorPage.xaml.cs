@@ -124,11 +124,11 @@ namespace MauiApp2.Pages
 
         private void OnBackspaceClicked(object? sender, EventArgs e)
         {
-            if (_operationSelected)
+            if (_operationSelected && !HasOperand(_currentWhole, _currentNumerator, _currentDenominator))
             {
                 // Backspace drops the last digit of the most recently filled block: denominator
-                // first, then numerator, then whole. While an operation is pending it edits the
-                // first operand.
+                // first, then numerator, then whole. While an operation is pending and no second
+                // operand is typed yet it edits the first operand.
                 if (_firstDenominator != 0)
                     _firstDenominator /= 10;
                 else if (_firstNumerator != 0)

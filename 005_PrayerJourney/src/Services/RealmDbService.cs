@@ -44,7 +44,7 @@ namespace PrayerJourney.Services
             catch (Exception ex)
             {
 
-                return false;
+                throw new InvalidOperationException("Failed to update item.", ex);
             }
         }
 

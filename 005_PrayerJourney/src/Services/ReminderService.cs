@@ -23,6 +23,13 @@ public class ReminderService : IReminderService
         {
             NotifyTime = reminder.StartDate.ToLocalTime().DateTime,
             RepeatType = ToRepeatInterval(reminder.Frequency),
+            // Monthly and yearly reminders repeat after the length of the month or year they start in.
+            NotifyRepeatInterval = reminder.Frequency switch
+            {
+                ReminderFrequency.Monthly => reminder.StartDate.AddMonths(1) - reminder.StartDate,
+                ReminderFrequency.Yearly => reminder.StartDate.AddYears(1) - reminder.StartDate,
+                _ => null
+            },
         };
 
         var notification = new NotificationRequest
@@ -43,9 +50,6 @@ public class ReminderService : IReminderService
 
     public void Cancel(Prayer prayer)
     {
-        var reminder = prayer.Reminder;
-        if (reminder == null) return;
-
         var notificationId = GetStableId(prayer.Id);
         LocalNotificationCenter.Current.Cancel(new[] { notificationId });
     }

@@ -131,11 +131,11 @@ namespace PrayerJourney.ViewModels
             int offsetToBeginningOfWeek = 0 - (int) now.DayOfWeek;
             var sunday = now.AddDays(offsetToBeginningOfWeek).Date;
             // StartDate is converted to device local time so day boundaries match DateTime.Now.
-            // The filter keeps anything after the previous Saturday's midnight, but the day flags
-            // below match only the seven dates Sunday to Saturday.
+            // The filter keeps anything from Sunday's midnight, the seven dates the day flags
+            // below match.
             var allPrayerSessionsThisWeek = _prayerSessionService.FindAll()
                 .ToList()
-                .Where(x => x.StartDate.LocalDateTime > sunday.AddDays(-1))
+                .Where(x => x.StartDate.LocalDateTime >= sunday)
                 .Select(x => x.StartDate.LocalDateTime)
                 .ToList();
 
