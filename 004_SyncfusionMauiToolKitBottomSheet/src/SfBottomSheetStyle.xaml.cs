@@ -1,5 +1,5 @@
 using Microsoft.Maui.Controls;
-namespace Syncfusion.Maui.ToolKit.BottomSheet
+namespace Syncfusion.Maui.Toolkit.BottomSheet
 {
 	public partial class SfBottomSheetStyle : ResourceDictionary
 	{
