@@ -148,7 +148,7 @@ public partial class DoorCutRailIntroPage : ContentPage
         var (shoulder, rail) = ComputeRailCutLength(door, stiles, tenon);
         // Every parser returns inches, even in millimetre mode, so the result is converted back at
         // 25.4 mm per inch. For example, 11.0 in gives 279.40 mm.
-        double rawMm = rail * 25.4;
+        double rawMm = rail * InchMath.MillimetersPerInch;
         string tenonMixed = InchMath.ToMixedFractionInches(tenon);
         string breakdown =
             $"Shoulder {InchMath.ToMixedFractionInches(shoulder)} + 2 × tenon {tenonMixed}";
@@ -183,7 +183,7 @@ public partial class DoorCutRailIntroPage : ContentPage
         double tenonPerEnd)
     {
         // Shoulder is the visible opening between the stiles. For example, 15.75 − 5.5 = 10.25 in.
-        // The check at 364 keeps it above zero.
+        // The stiles >= door check in OnCalculateClicked keeps it above zero.
         double shoulder = doorWidth - bothStiles;
         // One tenon per end is added, so 10.25 + 2 × 0.375 = 11.0 in of rail blank.
         double rail = shoulder + 2.0 * tenonPerEnd;
