@@ -215,59 +215,59 @@ namespace MauiApp2.Pages
             int secondTotal = _currentWhole * secondDen + (_currentWhole < 0 ? -_currentNumerator : _currentNumerator);
 
             int numerator = 0;
-            int genDenominator = 1;
+            int denominator = 1;
 
             switch (_selectedOperation)
             {
                 case "+":
                     numerator = firstTotal * secondDen + secondTotal * firstDen;
-                    genDenominator = firstDen * secondDen;
+                    denominator = firstDen * secondDen;
                     break;
                 case "-":
                     numerator = firstTotal * secondDen - secondTotal * firstDen;
-                    genDenominator = firstDen * secondDen;
+                    denominator = firstDen * secondDen;
                     break;
                 case "×":
                     numerator = firstTotal * secondTotal;
-                    genDenominator = firstDen * secondDen;
+                    denominator = firstDen * secondDen;
                     break;
                 case "÷":
                     // Dividing by zero leaves numerator 0 over 1, so the result becomes 0.
                     if (secondTotal != 0)
                     {
                         numerator = firstTotal * secondDen;
-                        genDenominator = firstDen * secondTotal;
+                        denominator = firstDen * secondTotal;
                     }
                     break;
             }
 
             // GCD(0, 0) is 0, and this check keeps that case from dividing by zero. For example,
             // 6/8 reduces by 2 to 3/4.
-            int gcd = GCD(Math.Abs(numerator), Math.Abs(genDenominator));
+            int gcd = GCD(Math.Abs(numerator), Math.Abs(denominator));
             if (gcd > 0)
             {
                 numerator /= gcd;
-                genDenominator /= gcd;
+                denominator /= gcd;
             }
 
             // Dividing by a negative operand can leave the denominator negative. Moving the sign
             // to the numerator keeps the whole and remainder split consistent.
-            if (genDenominator < 0)
+            if (denominator < 0)
             {
                 numerator = -numerator;
-                genDenominator = -genDenominator;
+                denominator = -denominator;
             }
 
             // Integer division truncates toward zero. For example, 9/4 gives 2 remainder 1, which
             // is 2 1/4, and -9/4 gives -2 remainder -1.
-            _currentWhole = numerator / genDenominator;
+            _currentWhole = numerator / denominator;
             // With a nonzero whole, the remainder's sign is dropped because the whole already
             // carries it, so -9/4 shows as -2 1/4. With a zero whole, the numerator keeps the
             // sign, so -1/4 stays -1/4.
-            _currentNumerator = _currentWhole == 0 ? numerator % genDenominator : Math.Abs(numerator % genDenominator);
+            _currentNumerator = _currentWhole == 0 ? numerator % denominator : Math.Abs(numerator % denominator);
             // A zero remainder clears the denominator so the result displays as a whole number
             // only.
-            _currentDenominator = _currentNumerator == 0 ? 0 : genDenominator;
+            _currentDenominator = _currentNumerator == 0 ? 0 : denominator;
         }
 
         private int GCD(int a, int b)
