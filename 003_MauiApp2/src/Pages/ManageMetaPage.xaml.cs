@@ -24,8 +24,8 @@ public partial class ManageMetaPage : ContentPage
         // Set after InitializeComponent so bindings resolve against this model.
         BindingContext = model;
 
-        // Initialize drag-to-reorder for top-level categories
-        InitializeCategoryDragDrop(model);
+        // Initialize drag-to-reorder for top-level tags
+        InitializeTagDragDrop(model);
     }
 
     public ManageMetaPage()
@@ -275,8 +275,8 @@ public partial class ManageMetaPage : ContentPage
             titleEntry.SetBinding(Entry.TextProperty, new Binding(nameof(Tag.Title)));
             Grid.SetColumn(titleEntry, 0);
             titleEntry.SetBinding(SemanticProperties.DescriptionProperty, new Binding(nameof(Tag.Title)));
-            titleEntry.TextChanged += page.OnCategoryNameChanged;
-            titleEntry.Completed += page.OnCategoryNameCompleted;
+            titleEntry.TextChanged += page.OnTagNameChanged;
+            titleEntry.Completed += page.OnTagNameCompleted;
             grid.Children.Add(titleEntry);
 
             colorEntry.SetBinding(Entry.TextProperty, new Binding(nameof(Tag.Color)));
@@ -293,7 +293,7 @@ public partial class ManageMetaPage : ContentPage
             // and names without # fail.
             colorValidation.SetValue(TextValidationBehavior.RegexPatternProperty, "^#(?:[0-9a-fA-F]{3}){1,2}$");
             colorEntry.Behaviors.Add(colorValidation);
-            colorEntry.Completed += page.OnCategoryColorCompleted;
+            colorEntry.Completed += page.OnTagColorCompleted;
             grid.Children.Add(colorEntry);
 
             colorPreview.HeightRequest = 30;
@@ -316,7 +316,7 @@ public partial class ManageMetaPage : ContentPage
                 source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(ManageMetaPageModel))));
             // Passes the row's own Tag to the delete command.
             deleteButton.SetBinding(Button.CommandParameterProperty, new Binding("."));
-            deleteButton.Clicked += page.OnCategoryDeleteClicked;
+            deleteButton.Clicked += page.OnTagDeleteClicked;
             Grid.SetColumn(deleteButton, 3);
             grid.Children.Add(deleteButton);
 
@@ -375,7 +375,7 @@ public partial class ManageMetaPage : ContentPage
         }
     }
 
-    private void OnCategoryNameChanged(object sender, TextChangedEventArgs e)
+    private void OnTagNameChanged(object sender, TextChangedEventArgs e)
     {
         if (BindingContext is not ManageMetaPageModel vm)
             return;
@@ -410,7 +410,7 @@ public partial class ManageMetaPage : ContentPage
         }
     }
 
-    private void OnCategoryColorCompleted(object sender, EventArgs e)
+    private void OnTagColorCompleted(object sender, EventArgs e)
     {
         if (BindingContext is not ManageMetaPageModel vm)
             return;
@@ -432,7 +432,7 @@ public partial class ManageMetaPage : ContentPage
         }
     }
 
-    private void OnCategoryNameCompleted(object sender, EventArgs e)
+    private void OnTagNameCompleted(object sender, EventArgs e)
     {
         if (BindingContext is not ManageMetaPageModel vm)
             return;
@@ -480,7 +480,7 @@ public partial class ManageMetaPage : ContentPage
         }
     }
 
-    private void OnCategoryDeleteClicked(object sender, EventArgs e)
+    private void OnTagDeleteClicked(object sender, EventArgs e)
     {
         if (BindingContext is not ManageMetaPageModel vm)
             return;
@@ -505,9 +505,9 @@ public partial class ManageMetaPage : ContentPage
         }
     }
 
-    private void OnCategoriesReordered(object sender, EventArgs e)
+    private void OnTagsReordered(object sender, EventArgs e)
     {
-        // Categories have been reordered
+        // Tags have been reordered
         // Persist the new order
         PersistTagOrder();
     }
@@ -516,7 +516,7 @@ public partial class ManageMetaPage : ContentPage
     /// Lets each top-level tag row be dragged onto another: the dragged tag takes that tag's place,
     /// and the reorder is saved.
     /// </summary>
-    private void InitializeCategoryDragDrop(ManageMetaPageModel model)
+    private void InitializeTagDragDrop(ManageMetaPageModel model)
     {
         DescendantAdded += (_, e) =>
         {
@@ -534,7 +534,7 @@ public partial class ManageMetaPage : ContentPage
                     && row.BindingContext is Tag target && tag != target)
                 {
                     model.Tags.Move(model.Tags.IndexOf(tag), model.Tags.IndexOf(target));
-                    OnCategoriesReordered(sender!, EventArgs.Empty);
+                    OnTagsReordered(sender!, EventArgs.Empty);
                 }
             };
             row.GestureRecognizers.Add(drop);
