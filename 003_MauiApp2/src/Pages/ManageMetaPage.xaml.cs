@@ -377,7 +377,7 @@ public partial class ManageMetaPage : ContentPage
 
     private void OnTagNameChanged(object sender, TextChangedEventArgs e)
     {
-        if (BindingContext is not ManageMetaPageModel vm)
+        if (BindingContext is not ManageMetaPageModel)
             return;
 
         // A direct cast, so this handler must be attached to an Entry; any other sender throws.
@@ -396,7 +396,7 @@ public partial class ManageMetaPage : ContentPage
 
     private void OnSubTagNameChanged(object sender, TextChangedEventArgs e)
     {
-        if (BindingContext is not ManageMetaPageModel vm)
+        if (BindingContext is not ManageMetaPageModel)
             return;
 
         var entry = (Entry)sender;
@@ -486,7 +486,7 @@ public partial class ManageMetaPage : ContentPage
             return;
 
         // Clicks from a button not bound to a Tag are ignored.
-        if (sender is Microsoft.Maui.Controls.Button btn && btn.BindingContext is Tag tag)
+        if (sender is Button btn && btn.BindingContext is Tag tag)
         {
             // Trigger the DeleteTagCommand with the tag as parameter
             _ = vm.DeleteTagCommand.ExecuteAsync(tag);
@@ -498,7 +498,7 @@ public partial class ManageMetaPage : ContentPage
         if (BindingContext is not ManageMetaPageModel vm)
             return;
 
-        if (sender is Microsoft.Maui.Controls.Button btn && btn.BindingContext is Tag tag)
+        if (sender is Button btn && btn.BindingContext is Tag tag)
         {
             // Trigger the DeleteTagCommand with the tag as parameter
             _ = vm.DeleteTagCommand.ExecuteAsync(tag);
