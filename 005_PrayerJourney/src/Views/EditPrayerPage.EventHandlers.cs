@@ -9,7 +9,7 @@ namespace PrayerJourney.Views;
 
 public partial class EditPrayerPage : ContentPage
 {
-	// The controls this variant of the page reads; no piece builds them.
+	// The controls these constructors and handlers read; InitializeComponent does not build them.
 	private CollectionView CategoryPicker;
 	private Entry LabelText;
 	private MinutesSlider MinimumMinutesSlider;
