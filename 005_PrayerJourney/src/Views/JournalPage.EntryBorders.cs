@@ -5,7 +5,7 @@ namespace PrayerJourney.Views;
 
 public partial class JournalPage : ContentPage
 {
-  // The journal's text and stirrings fields, each drawn in a border; no piece builds them.
+  // The journal's text and stirrings fields, each drawn in a border; InitializeComponent does not build them.
   private BorderedEntry DataEntry;
   private BorderedEntry StirringsEntry;
 
