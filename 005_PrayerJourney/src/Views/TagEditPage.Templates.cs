@@ -12,9 +12,9 @@ namespace PrayerJourney.Views;
 #pragma warning disable CS8981
 
 /// <summary>
-/// The named controls and the template loaders that TagEditPage.xaml.sg.cs builds the page with:
-/// bc the group header (CreateTagItemTemplate), bd a tag's row (TagEditPage.xaml), be the popup's
-/// content (TagEditPage.2.xaml).
+/// The named controls and the template loaders that TagEditPage.Layout.cs builds the page with:
+/// bc the group header (CreateTagItemTemplate), bd a tag's row (TagEditPage.TagRow.xaml), be the popup's
+/// content (TagEditPage.Popup.xaml).
 /// </summary>
 public partial class TagEditPage
 {
