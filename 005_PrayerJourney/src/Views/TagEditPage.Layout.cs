@@ -197,7 +197,7 @@ namespace PrayerJourney.Views
 			// Each template gets a loader object that keeps the name scopes, parent chain and page
 			// root, so controls built later, for each group header or row, can resolve resources
 			// and names as though they were declared in place.
-			global::PrayerJourney.Views.TagEditPage.bc dataTemplate4 = new global::PrayerJourney.Views.TagEditPage.bc();
+			global::PrayerJourney.Views.TagEditPage.GroupHeaderTemplateLoader dataTemplate4 = new global::PrayerJourney.Views.TagEditPage.GroupHeaderTemplateLoader();
 			dataTemplate4._scope0 = __namescope0;
 			dataTemplate4._scope1 = __namescope0;
 			dataTemplate4._scope2 = __namescope0;
@@ -344,7 +344,7 @@ namespace PrayerJourney.Views
 			// below.
 			tagsListView.SetValue (global::Syncfusion.Maui.ListView.SfListView.GroupHeaderTemplateProperty, dataTemplate);
 			global::Microsoft.Maui.Controls.DataTemplate dataTemplate5 = dataTemplate2;
-			global::PrayerJourney.Views.TagEditPage.bd dataTemplate6 = new global::PrayerJourney.Views.TagEditPage.bd();
+			global::PrayerJourney.Views.TagEditPage.TagRowTemplateLoader dataTemplate6 = new global::PrayerJourney.Views.TagEditPage.TagRowTemplateLoader();
 			dataTemplate6._scope0 = __namescope0;
 			dataTemplate6._scope1 = __namescope0;
 			dataTemplate6._scope2 = __namescope0;
@@ -585,7 +585,7 @@ namespace PrayerJourney.Views
 			// The style object is fully set up before it is attached, so the popup never takes on
 			// a partly built style.
 			tagEditPopup.SetValue (global::Syncfusion.Maui.Popup.SfPopup.PopupStyleProperty, popupStyle);
-			global::PrayerJourney.Views.TagEditPage.be dataTemplate8 = new global::PrayerJourney.Views.TagEditPage.be();
+			global::PrayerJourney.Views.TagEditPage.PopupContentTemplateLoader dataTemplate8 = new global::PrayerJourney.Views.TagEditPage.PopupContentTemplateLoader();
 			dataTemplate8._scope0 = __namescope0;
 			dataTemplate8._scope1 = __namescope0;
 			dataTemplate8._scope2 = __namescope0;

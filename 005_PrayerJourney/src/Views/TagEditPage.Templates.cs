@@ -8,13 +8,10 @@ using Syncfusion.Maui.Popup;
 
 namespace PrayerJourney.Views;
 
-// The loaders' names are the ones the generated code uses.
-#pragma warning disable CS8981
-
 /// <summary>
-/// The named controls and the template loaders that TagEditPage.Layout.cs builds the page with:
-/// bc the group header (CreateTagItemTemplate), bd a tag's row (TagEditPage.TagRow.xaml), be the popup's
-/// content (TagEditPage.Popup.xaml).
+/// The named controls and the template loaders that TagEditPage.Layout.cs builds the page with: the
+/// group header (CreateTagItemTemplate), a tag's row (TagEditPage.TagRow.xaml) and the popup's content
+/// (TagEditPage.Popup.xaml).
 /// </summary>
 public partial class TagEditPage
 {
@@ -34,12 +31,12 @@ public partial class TagEditPage
         internal abstract object LoadDataTemplate();
     }
 
-    private sealed class bc : TemplateLoader
+    private sealed class GroupHeaderTemplateLoader : TemplateLoader
     {
         internal override object LoadDataTemplate() => root.CreateTagItemTemplate().CreateContent();
     }
 
-    private sealed class bd : TemplateLoader
+    private sealed class TagRowTemplateLoader : TemplateLoader
     {
         internal override object LoadDataTemplate()
         {
@@ -69,7 +66,7 @@ public partial class TagEditPage
         }
     }
 
-    private sealed class be : TemplateLoader
+    private sealed class PopupContentTemplateLoader : TemplateLoader
     {
         internal override object LoadDataTemplate()
         {
