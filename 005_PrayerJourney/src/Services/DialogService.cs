@@ -16,8 +16,7 @@ public class DialogService : IDialogService
 
 		if (page is not null)
 		{
-			var response = await page.DisplayAlert(title, message, ok, cancel);
-			return response;
+			return await page.DisplayAlert(title, message, ok, cancel);
 		}
 
 		return false;

@@ -94,12 +94,11 @@ namespace PrayerJourney.Services
             {
                 if (oldSchemaVersion < 1)
                 {
-                    var oldRealm = migration.OldRealm;
                     var newRealm = migration.NewRealm;
 
-                    foreach (var newComment in newRealm.All<Models.Tag>())
+                    foreach (var tag in newRealm.All<Models.Tag>())
                     {
-                        newComment.DynamicApi.Set("Displayed", true);
+                        tag.DynamicApi.Set("Displayed", true);
                     }
                 }
             };

@@ -62,8 +62,8 @@ public class ReminderService : IReminderService
 
     private static int GetStableId(string prayerId)
     {
-        using var md5 = SHA256.Create();
-        byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(prayerId));
+        using var sha256 = SHA256.Create();
+        byte[] hash = sha256.ComputeHash(Encoding.UTF8.GetBytes(prayerId));
         return BitConverter.ToInt32(hash, 8);
     }
 

@@ -23,7 +23,6 @@ namespace PrayerJourney.Services
             var item = FindById(newTag.Id);
             if (item == null)
             {
-                var newItem = new Tag(tag);
                 return CreateItem(tag);
             }
             else
