@@ -101,10 +101,10 @@ namespace PrayerJourney.ViewModels
             {
                 TagCache tagCache = new TagCache(_tagService);
                 Text = prayer.Text;
-                // Only a status of 1 counts as answered. Assigning IsAnswered here runs
+                // Only the Answered status counts as answered. Assigning IsAnswered here runs
                 // OnIsAnsweredChanged, which writes only if the value differs from the stored
                 // status.
-                IsAnswered = prayer.Status == 1;
+                IsAnswered = prayer.Status == (int)PrayerStatus.Answered;
                 Category = tagCache.GetCategoryTagText(prayer.CategoryTagId);
                 PrayerDate = prayer.StartDate.DateTime.ToShortDateString();
 
@@ -212,8 +212,8 @@ namespace PrayerJourney.ViewModels
             }
 
             int currentStatus = prayer.Status;
-            // Both null and false map to status 0.
-            int changePrayerStatus = value == true ? 1 : 0;
+            // Both null and false map to NotAnswered.
+            int changePrayerStatus = value == true ? (int)PrayerStatus.Answered : (int)PrayerStatus.NotAnswered;
 
             if (changePrayerStatus != currentStatus)
             {

@@ -69,8 +69,8 @@ namespace PrayerJourney.ViewModels
             var json = LoadMauiAsset().Result;
             if (!string.IsNullOrEmpty(json))
             {
-                var myData = System.Text.Json.JsonSerializer.Deserialize<QuotesData>(json);
-                quotes = myData.Quotes;
+                var quotesData = System.Text.Json.JsonSerializer.Deserialize<QuotesData>(json);
+                quotes = quotesData.Quotes;
             }
 
             // The messenger holds this registration weakly, so it alone does not keep the view
@@ -203,8 +203,7 @@ namespace PrayerJourney.ViewModels
                 using var stream = await FileSystem.OpenAppPackageFileAsync("quotes.json");
                 using var reader = new StreamReader(stream);
 
-                var jsonContents = reader.ReadToEnd();
-                return jsonContents;
+                return reader.ReadToEnd();
             }
             catch (Exception)
             {

@@ -30,7 +30,7 @@ namespace PrayerJourney.ViewModels
         /// <summary>
         /// Codes outside 0-2 show as "?".
         /// </summary>
-        public string Status {  get { return prayer.Status switch { 1 => "Yes", 2 => "Wait", 0 => "No", _ => "?" }; } }
+        public string Status {  get { return prayer.Status switch { (int)PrayerStatus.Answered => "Yes", (int)PrayerStatus.Wait => "Wait", (int)PrayerStatus.NotAnswered => "No", _ => "?" }; } }
         public string Tags {  get { return tagCache.GetWhoTagText(prayer.WhoTags).Concatenate(tagCache.GetWhatTagText(prayer.WhatTags)).Concatenate(tagCache.GetGroupTagText(prayer.GroupTags)); } }
 
         public PrayerViewModel(Prayer prayer, ITagService tagService)
@@ -86,14 +86,14 @@ namespace PrayerJourney.ViewModels
 
         public static IEnumerable<Prayer> ApplyFilter(IEnumerable<Prayer> prayers, Filter filter, ITagService tagService)
         {
-            // A prayer passes only if every active rule matches. Filter.Type 0 keeps Status 1
-            // ("Yes") and any other Type keeps Status 0 ("No"), so Status 2 ("Wait") never passes.
+            // A prayer passes only if every active rule matches. A Reflection list keeps Answered
+            // prayers ("Yes") and any other type keeps NotAnswered ones ("No"), so Wait never passes.
             // A null category or an empty tag list applies no constraint. A non-empty tag list
             // needs at least one tag in common with the prayer.
             return prayers.Where(prayer =>
             {
                 // match status
-                if (prayer.Status != (filter.Type == 0 ? 1 : 0))
+                if (prayer.Status != (filter.Type == (int)FilterType.Reflection ? (int)PrayerStatus.Answered : (int)PrayerStatus.NotAnswered))
                 {
                     return false;
                 }
