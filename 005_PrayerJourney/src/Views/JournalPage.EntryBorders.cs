@@ -18,14 +18,14 @@ public partial class JournalPage : ContentPage
 	{
     // Runs after InitializeComponent because DataEntry and StirringsEntry exist only once the XAML
     // has loaded.
-    var teJournalEntryBG = DataEntry.Border;
+    var journalEntryBorder = DataEntry.Border;
     
-    teJournalEntryBG.BackgroundColor = Color.FromInt(255);
+    journalEntryBorder.BackgroundColor = Color.FromInt(255);
     // Zero thickness draws no outline around the entry.
-    teJournalEntryBG.StrokeThickness = 0;
+    journalEntryBorder.StrokeThickness = 0;
 
-    var tePrayerStirringsBG = StirringsEntry.Border;
-    tePrayerStirringsBG.BackgroundColor = Color.FromInt(255);
-    tePrayerStirringsBG.StrokeThickness = 0;
+    var stirringsEntryBorder = StirringsEntry.Border;
+    stirringsEntryBorder.BackgroundColor = Color.FromInt(255);
+    stirringsEntryBorder.StrokeThickness = 0;
   }
 }

@@ -4,7 +4,7 @@ public partial class ReflectPage : ContentPage
 	public ReflectPage()
 	{
 		// Only the last merged dictionary is searched. Without the key the title is REFLECT.
-		Title = App.Current.Resources.MergedDictionaries.Last().TryGetValue("View_Reflect", out var title) ? Convert.ToString((string)title) : "REFLECT";
+		Title = App.Current.Resources.MergedDictionaries.Last().TryGetValue("View_Reflect", out var title) ? (string)title : "REFLECT";
 		InitializeComponent();
 	}
 
