@@ -38,9 +38,9 @@ public static class MauiProgram
 
         // The built app is also handed to MainActivity so its service lookups work before any page
         // exists.
-        var m = builder.Build();
-        MainActivity.mauiApp = m;
-        return m;
+        var app = builder.Build();
+        MainActivity.mauiApp = app;
+        return app;
     }
 
     /// <summary>
