@@ -16,7 +16,7 @@ public partial class ReminderViewModel : ObservableObject
     /// <summary>
     /// Text matching no value gives default(ReminderFrequency).
     /// </summary>
-    public ReminderFrequency Frequency => Enum.GetValues<ReminderFrequency>().Cast<ReminderFrequency>().FirstOrDefault(f => f.ToDisplayString() == SelectedFrequencyText);
+    public ReminderFrequency Frequency => Enum.GetValues<ReminderFrequency>().FirstOrDefault(f => f.ToDisplayString() == SelectedFrequencyText);
 
     [ObservableProperty] private DateTime selectedDate = DateTime.Today;
     [ObservableProperty] private TimeSpan selectedTime = DateTime.Now.TimeOfDay;
