@@ -10,7 +10,7 @@ namespace PrayerJourney.Views;
 
 /// <summary>
 /// The named controls and the template loaders that TagEditPage.Layout.cs builds the page with: the
-/// group header (CreateTagItemTemplate), a tag's row (TagEditPage.TagRow.xaml) and the popup's content
+/// group header (CreateTagItemTemplate), a tag's row (TagEditPage.xaml) and the popup's content
 /// (TagEditPage.Popup.xaml).
 /// </summary>
 public partial class TagEditPage
