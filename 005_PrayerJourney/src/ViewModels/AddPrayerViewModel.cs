@@ -143,7 +143,7 @@ namespace PrayerJourney.ViewModels
             tagAdaptor?.SyncChips(tags);
         }
 
-        #region ExecuteCommand Override
+        #region ExecuteCommand
 
         ///<summary>Button Handler to save the prayer.</summary>
         public async void ExecuteCommand()
@@ -180,7 +180,7 @@ namespace PrayerJourney.ViewModels
             }
         }
 
-        #endregion ExecuteCommand Override
+        #endregion ExecuteCommand
 
         #region Overrides
 
@@ -199,7 +199,7 @@ namespace PrayerJourney.ViewModels
 
         #endregion Overrides
 
-        #region CompactLifespanView Commands
+        #region Commands
 
         [RelayCommand]
         async Task CancelCreatePrayer()
@@ -212,7 +212,7 @@ namespace PrayerJourney.ViewModels
             await Shell.Current.GoToAsync("..");
         }
 
-        #endregion CompactLifespanView
+        #endregion Commands
 
         [RelayCommand]
         async Task ShowSheet(InfoParameters infoParameters)
