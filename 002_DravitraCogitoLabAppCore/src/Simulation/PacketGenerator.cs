@@ -52,8 +52,8 @@ public class PacketGenerator
     {
         var packet = new List<byte>();
 
-        packet.Add(0xAA);
-        packet.Add(0xAA);
+        packet.Add(SYNC_BYTE);
+        packet.Add(SYNC_BYTE);
         packet.Add((byte)payload.Length);
 
         int sum = 0;
